@@ -145,6 +145,7 @@ namespace JallaVo
                 _NZN = ConvertBCD.ConverHexToStr(_32h.NZN),
                 _G_CODE = ConvertBCD.ConverHexByteToStr(_32h.G_CODE),
                 _VOL = ConvertBCD.ConverHexByteToStr(_32h.VOL),
+                _PRC = ConvertBCD.ConverHexByteToStr(_32h.PRC),
                 _RFU = ConvertBCD.ConverHexByteToStr(_32h.RFU),
                 _T_MAC = ConvertBCD.ConverHexByteToStr(_32h.T_MAC)
             };
@@ -170,24 +171,33 @@ namespace JallaVo
         {
             return new _33H_byPC()
             {
-                
+                _IBL_VER = ConvertBCD.ConverHexToStr(_33h.IBL_VER)
             };
         }
         public static _33H_byTANK _33H_PCbyTANK(_33H_PCby _33h_List)
         {
             _33H_byTANK _tank = new _33H_byTANK(1);
+            _tank.Handle = 0x33;
+            _tank.BL_LEN = ConvertBCD.StrToHex(_33h_List._BL_LEN.ToString(), 4);
             return _tank;
         }
         public static _34H_byPC _34H_TANKbyPC(_34H_TANKby _34h)
         {
             return new _34H_byPC()
             {
-               
+                _Content = ConvertBCD.ConverHexToStr(_34h.Content),
+                _S_OFFSET = ConvertBCD.ConverHexByteToStr(_34h.S_OFFSET),
+                _SEG = ConvertBCD.ConverHexToStr(_34h.SEG)
             };
         }
         public static _34H_byTANK _34H_PCbyTANK(_34H_PCby _34h_List)
         {
             _34H_byTANK _tank = new _34H_byTANK(1);
+            _tank.Handle = 0x34;
+            _tank.Content = ConvertBCD.StrToHex(_34h_List._Content, 1)[0];
+            _tank.S_OFFSET = ConvertBCD.StrToHex(_34h_List._S_OFFSET, 2);
+            _tank.SEG = ConvertBCD.StrToHex(_34h_List._SEG, 1)[0];
+            _tank.DATA_Content = ConvertBCD.ConvertFrom(_34h_List._DATA_Content, 16);
             return _tank;
         }
     }

@@ -484,8 +484,8 @@ namespace JallaVo
 				}
 				else
 				{
-					array3 = protocol.Redim(array3, array.Length);
-					Array.Copy(array, num, array3, 5, array.Length);
+					array3 = protocol.Redim(array3, array.Length - num);
+					Array.Copy(array, num, array3, 5, array.Length - num);
 				}
 				Byte_Com = (byte)(Byte_34H[2] - 224);
 				Byte_Pos = Byte_34H[1];
