@@ -163,11 +163,16 @@ namespace JallaVo.Tests
         // Job 6 and 7: one list of each download code.
         private static readonly string[] Blacklist = { "03", "0001", "20261201", "20271231", "2", "1000000000000000123410000000000000005678" };
 
+        public static readonly TheoryData<int, string[]> Lists = new TheoryData<int, string[]>
+        {
+            { 36, Blacklist },
+            { 20, new[] { "04", "1", "202612131020", "3", "1,0101,5,2,10,20", "" } },
+            { 15, new[] { "05", "1", "01", "02", "12345678", "7.50", "1", "2", "1,2" } },
+            { 8, new[] { "06", "欢迎光临" } }
+        };
+
         [Theory]
-        [InlineData(36, new[] { "03", "0001", "20261201", "20271231", "2", "1000000000000000123410000000000000005678" })]
-        [InlineData(20, new[] { "04", "1", "202612131020", "3", "1,0101,5,2,10,20", "" })]
-        [InlineData(15, new[] { "05", "1", "01", "02", "12345678", "7.50", "1", "2", "1,2" })]
-        [InlineData(8, new[] { "06", "欢迎光临" })]
+        [MemberData(nameof(Lists))]
         public void Job06_ListSize_IsAnsweredForEachCode(int size, string[] list)
         {
             byte[] request = FromTank(Hex("33 07"));
