@@ -10,8 +10,8 @@ namespace JallaVo.Example
     {
         public static void Main()
         {
-            // 0x30 to channel 1 (0xE0 + 1) at position 2, frame number 3.
-            byte[] frame30 = protocol.Send(0xE1, 0x02, "300", "1", "2", "3", "0", 0x03);
+            // 0x30 to channel 1 at position 2, frame number 3; Send adds 0xE0 to the channel.
+            byte[] frame30 = protocol.Send(0x01, 0x02, "300", "1", "2", "3", "0", 0x03);
             Console.WriteLine("0x30 sent:     " + ConvertBCD.BinToStr(frame30));
 
             // The dispenser's fueling status: byte 1 the position, byte 2 0xE0 + channel.

@@ -68,7 +68,7 @@ namespace JallaVo
 				Array.Copy(src4, 0, array6, 14, 1);
 				Array.Copy(src5, 0, array6, 15, 1);
 				array6[16] = 0;
-				result = Negotiate.WrapCmd(Byte_Com, Byte_Pos, Con, array6);
+				result = Negotiate.WrapCmd((byte)(Byte_Com + 224), Byte_Pos, Con, array6);
 			}
 			catch (Exception ex)
 			{

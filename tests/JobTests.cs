@@ -69,7 +69,7 @@ namespace JallaVo.Tests
         [Fact]
         public void Job02_Send_AndStructure_CarryTheClockAndVersions()
         {
-            byte[] frame = protocol.Recv(protocol.Send(0xE1, 0x02, "300", "1", "2", "3", "0", 0x03));
+            byte[] frame = protocol.Recv(protocol.Send(0x01, 0x02, "300", "1", "2", "3", "0", 0x03));
             Assert.Equal(Hex("FA E1 02 03 00 17 30"), frame[..7]);
             byte[] payload = Payload(frame);
             Assert.Equal(Hex("01 2C 00 00 01 02 03 00 00"), payload[8..]);
