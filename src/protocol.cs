@@ -1082,13 +1082,6 @@ namespace JallaVo
 					array = protocol.Redim(array, array2.Length);
 					Array.Copy(array2, 0, array, destinationIndex, array2.Length);
 				}
-				else
-				{
-					byte[] array3 = protocol.Byte04_02(strList[5]);
-					int destinationIndex = array.Length;
-					array = protocol.Redim(array, array3.Length);
-					Array.Copy(array3, 0, array, destinationIndex, array3.Length);
-				}
 				if (strList[5] != "" && strList[5] != null)
 				{
 					byte[] array3 = protocol.Byte04_02(strList[5]);
