@@ -32,7 +32,7 @@ namespace JallaVo
                 _num = ConvertBCD.ConvertFrom(OriginData.Length.ToString(), 0).Length;
                 if (_num < 2)
                 {
-                    ActualData[3] = (byte)0x00;
+                    ActualData[3] = 0x00;
                     ActualData[4] = ConvertBCD.ConvertFrom(OriginData.Length.ToString(), 1)[0];                      //Length
                 }
                 else
@@ -75,7 +75,7 @@ namespace JallaVo
         }
         private static bool IsReserve(Byte b)
         { 
-            return b == 0xFA ? true : false;
+            return b == 0xFA;
         }
         /// <summary>
         /// Reverses WrapCmd. It returns FA + header + payload + CRC with escapes removed, or null

@@ -59,13 +59,13 @@ namespace JallaVo
                 Handle = 0x30,
                 PC_TIME = ConvertBCD.ConvertFrom(string.Format("{0:yyyyMMddHHmmss}",DateTime.Now), 7),
                 BL_VER = ConvertBCD.StrToHex(_30h_List._BL_VER.ToString(),2),
-                ADD_BL_VER = (byte)0x0,
-                DEL_BL_VER = (byte)0x0,
+                ADD_BL_VER = 0x0,
+                DEL_BL_VER = 0x0,
                 WH_VER = ConvertBCD.StrToHex(_30h_List._WH_VER.ToString(),1)[0],
                 PRC_VER = ConvertBCD.StrToHex(_30h_List._PRC_VER.ToString(),1)[0],
                 Sta_VER = ConvertBCD.StrToHex(_30h_List._Sta_VER.ToString(),1)[0],
-                SELF_D_VER = (byte)0x0,
-                SOFT_FLAG = (byte)0x0
+                SELF_D_VER = 0x0,
+                SOFT_FLAG = 0x0
             };
             
         }

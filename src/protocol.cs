@@ -42,7 +42,6 @@ namespace JallaVo
 				// Send builds the 0x30 version frame. Its 17-byte payload is the command byte, a
 				// 7-byte BCD timestamp, a 2-byte version, two zero bytes, four 1-byte versions and
 				// a trailing zero.
-				string text = (Byte_Com - 224).ToString();
 				byte[] src = new byte[2];
 				src = ConvertBCD.StrToHex(B_VER, 2);
 				byte[] src2 = new byte[1];
@@ -1298,7 +1297,7 @@ namespace JallaVo
 			{
 				// The text is encoded as gb2312, with the string's character count passed as the
 				// length.
-				result = ConvertBCD.GBToHex(strList[1].ToString(), "gb2312", strList[1].ToString().Length);
+				result = ConvertBCD.GBToHex(strList[1], "gb2312", strList[1].Length);
 			}
 			catch (Exception ex)
 			{
