@@ -1109,10 +1109,7 @@ namespace JallaVo
 				// Records are separated by ';' and fields by ','. Field 3 is a count of the 2-byte
 				// values that follow it. Each record is 8 fixed bytes plus 2 per value, so
 				// "1,0101,5,2,10,20" gives 8 + 4 = 12 bytes.
-				string[] array2 = strList4.Split(new char[]
-				{
-					';'
-				});
+				string[] array2 = strList4.Split(';');
 				for (int i = 0; i < array2.Length; i++)
 				{
 					if (i == 0)
@@ -1126,10 +1123,7 @@ namespace JallaVo
 						num = array.Length;
 						array = protocol.Redim(array, 8);
 					}
-					string[] array3 = array2[i].Split(new char[]
-					{
-						','
-					});
+					string[] array3 = array2[i].Split(',');
 					byte[] src = new byte[1];
 					src = ConvertBCD.StrToHex(array3[0], 1);
 					Array.Copy(src, 0, array, num, 1);
@@ -1175,10 +1169,7 @@ namespace JallaVo
 			byte[] result;
 			try
 			{
-				string[] array2 = strList5.Split(new char[]
-				{
-					';'
-				});
+				string[] array2 = strList5.Split(';');
 				for (int i = 0; i < array2.Length; i++)
 				{
 					if (i == 0)
@@ -1190,10 +1181,7 @@ namespace JallaVo
 						num = array.Length;
 						array = protocol.Redim(array, 8);
 					}
-					string[] array3 = array2[i].Split(new char[]
-					{
-						','
-					});
+					string[] array3 = array2[i].Split(',');
 					byte[] src = new byte[1];
 					src = ConvertBCD.StrToHex(array3[0], 1);
 					Array.Copy(src, 0, array, num, 1);
@@ -1263,10 +1251,7 @@ namespace JallaVo
 				int num = Convert.ToInt32(strList[7]);
 				if (strList[8] != "" && strList[8] != null)
 				{
-					string[] array2 = strList[8].Split(new char[]
-					{
-						','
-					});
+					string[] array2 = strList[8].Split(',');
 					for (int i = 0; i < num; i++)
 					{
 						byte[] src8 = new byte[1];
@@ -1279,13 +1264,7 @@ namespace JallaVo
 			catch (Exception ex)
 			{
 				array = null;
-				WriteLogs.WriteTxt(string.Concat(new object[]
-				{
-					"Pro_05:",
-					ex.Message,
-					"接收",
-					strList
-				}));
+				WriteLogs.WriteTxt("Pro_05:" + ex.Message + "接收" + strList);
 			}
 			result = array;
 			return result;
