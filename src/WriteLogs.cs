@@ -60,13 +60,13 @@ namespace JallaVo
         {
             // The single byte is wrapped in a one-element array so it goes through the same
             // BinToStr conversion as the array overload.
-            byte[] Date = new byte[1];
-            Date[0] = Text;
+            byte[] Data = new byte[1];
+            Data[0] = Text;
             string filePath = "c:\\" + string.Format("{0:yyyy-MM-dd}ErrorMsg.log", DateTime.Today);
 
             using (StreamWriter sw = new StreamWriter(filePath, true, Encoding.Default))
             {
-                sw.WriteLine(DateTime.Now + " " + @txt + "接收" + ConvertBCD.BinToStr(Date));
+                sw.WriteLine(DateTime.Now + " " + @txt + "接收" + ConvertBCD.BinToStr(Data));
                 sw.Flush();
                 sw.Close();
                 sw.Dispose();
