@@ -101,47 +101,47 @@ namespace JallaVo
 							if (str31H_1[8] == 1)
 							{
 								Array.Resize<string>(ref array, 11);
-								int num = Convert.ToInt32(ConvertBCD.ConverHexToStr(str31H_1[10]));
-								byte[] array2 = new byte[10];
-								byte[] array3 = new byte[2];
-								byte[] array4 = new byte[4];
+								int len = Convert.ToInt32(ConvertBCD.ConverHexToStr(str31H_1[10]));
+								byte[] ASN = new byte[10];
+								byte[] CardSt = new byte[2];
+								byte[] BAL = new byte[4];
 								// Byte 10 gives the body length as decimal digits. It covers 10 +
 								// 2 + 4 fixed bytes, so the tail is length - 16. For example, a
 								// length of 20 leaves a 4-byte tail at offset 27, and a length
 								// below 16 returns null.
-								if (num - 16 < 0)
+								if (len - 16 < 0)
 								{
 									result = null;
 									return result;
 								}
-								byte[] array5 = new byte[num - 16];
-								Array.Copy(str31H_1, 11, array2, 0, 10);
-								Array.Copy(str31H_1, 21, array3, 0, 2);
-								Array.Copy(str31H_1, 23, array4, 0, 4);
-								Array.Copy(str31H_1, 27, array5, 0, num - 16);
+								byte[] tail = new byte[len - 16];
+								Array.Copy(str31H_1, 11, ASN, 0, 10);
+								Array.Copy(str31H_1, 21, CardSt, 0, 2);
+								Array.Copy(str31H_1, 23, BAL, 0, 4);
+								Array.Copy(str31H_1, 27, tail, 0, len - 16);
 								array[0] = "01";
 								array[1] = ConvertBCD.ConverHexToStr(str31H_1[9]);
 								array[2] = ConvertBCD.ConverHexToStr(str31H_1[10]);
-								array[3] = ConvertBCD.ConvertTo(array2);
-								array[4] = ConvertBCD.ConvertTo(array3);
-								string text = ConvertBCD.ConverHexByteToStr(array4);
+								array[3] = ConvertBCD.ConvertTo(ASN);
+								array[4] = ConvertBCD.ConvertTo(CardSt);
+								string balance = ConvertBCD.ConverHexByteToStr(BAL);
                                 // The last argument of _substr is applied to the digit text of the
                                 // 4-byte field. The 3-byte and 2-byte fields below use 1 and 0 for
                                 // the same purpose.
-                                array[5] = ConvertBCD._substr(text, 2);
-								array[6] = ConvertBCD.ConvertTo(array5);
+                                array[5] = ConvertBCD._substr(balance, 2);
+								array[6] = ConvertBCD.ConvertTo(tail);
 							}
 							else
 							{
 								if (str31H_1[8] == 2)
 								{
 									Array.Resize<string>(ref array, 11);
-									byte[] array6 = new byte[3];
-									byte[] array7 = new byte[3];
-									byte[] array8 = new byte[2];
-									Array.Copy(str31H_1, 11, array6, 0, 3);
-									Array.Copy(str31H_1, 14, array7, 0, 3);
-									Array.Copy(str31H_1, 17, array8, 0, 2);
+									byte[] AMN = new byte[3];
+									byte[] VOL = new byte[3];
+									byte[] PRC = new byte[2];
+									Array.Copy(str31H_1, 11, AMN, 0, 3);
+									Array.Copy(str31H_1, 14, VOL, 0, 3);
+									Array.Copy(str31H_1, 17, PRC, 0, 2);
 									array[1] = ConvertBCD.ConverHexToStr(str31H_1[9]);
 									array[0] = "02";
 									// Only the low two bits of byte 10 pick the unit label. Values
@@ -157,12 +157,12 @@ namespace JallaVo
 											array[2] = "元";
 										}
 									}
-									string text2 = ConvertBCD.ConverHexByteToStr(array6);
-                                    array[3] = ConvertBCD._substr(text2, 2);
-									string text3 = ConvertBCD.ConverHexByteToStr(array7);
-									string text = ConvertBCD.ConverHexByteToStr(array8);
-                                    array[4] = ConvertBCD._substr(text3, 1);
-									array[5] = ConvertBCD._substr(text, 0);
+									string amount = ConvertBCD.ConverHexByteToStr(AMN);
+                                    array[3] = ConvertBCD._substr(amount, 2);
+									string volume = ConvertBCD.ConverHexByteToStr(VOL);
+									string price = ConvertBCD.ConverHexByteToStr(PRC);
+                                    array[4] = ConvertBCD._substr(volume, 1);
+									array[5] = ConvertBCD._substr(price, 0);
 								}
 							}
 						}
@@ -463,32 +463,32 @@ namespace JallaVo
 			byte[] result;
 			try
 			{
-				byte[] array = protocol.Pro(strList);
-				byte[] array2 = new byte[2];
-				Array.Copy(Byte_34H, 8, array2, 0, 2);
+				byte[] list = protocol.Pro(strList);
+				byte[] S_OFFSET = new byte[2];
+				Array.Copy(Byte_34H, 8, S_OFFSET, 0, 2);
 				// Bytes 8-9 of the request give the start offset into the encoded list. Byte 10
 				// gives the number of 16-byte segments. For example, byte 10 = 0x02 requests 32
 				// bytes.
-				int num = Convert.ToInt32(ConvertBCD.ConverHexByteToStr(array2));
-				int num2 = Convert.ToInt32(ConvertBCD.ConverHexToStr(Byte_34H[10])) * 16;
-				byte[] array3 = new byte[5];
+				int offset = Convert.ToInt32(ConvertBCD.ConverHexByteToStr(S_OFFSET));
+				int length = Convert.ToInt32(ConvertBCD.ConverHexToStr(Byte_34H[10])) * 16;
+				byte[] reply = new byte[5];
 				// The reply starts with the 5 request bytes from offset 6 onwards, and the list
 				// data is appended after them at offset 5.
-				Array.Copy(Byte_34H, 6, array3, 0, 5);
-				if (array.Length >= num2 + num)
+				Array.Copy(Byte_34H, 6, reply, 0, 5);
+				if (list.Length >= length + offset)
 				{
 					// Redim extends the 5-byte echo by the number of data bytes being sent.
-					array3 = protocol.Redim(array3, num2);
-					Array.Copy(array, num, array3, 5, num2);
+					reply = protocol.Redim(reply, length);
+					Array.Copy(list, offset, reply, 5, length);
 				}
 				else
 				{
-					array3 = protocol.Redim(array3, array.Length - num);
-					Array.Copy(array, num, array3, 5, array.Length - num);
+					reply = protocol.Redim(reply, list.Length - offset);
+					Array.Copy(list, offset, reply, 5, list.Length - offset);
 				}
 				Byte_Com = (byte)(Byte_34H[2] - 224);
 				Byte_Pos = Byte_34H[1];
-				result = Negotiate.WrapCmd(Byte_34H[2], Byte_34H[1], Byte_34H[3], array3);
+				result = Negotiate.WrapCmd(Byte_34H[2], Byte_34H[1], Byte_34H[3], reply);
 			}
 			catch (Exception ex)
 			{
@@ -510,20 +510,20 @@ namespace JallaVo
 					result = null;
 					return result;
 				}
-				byte[] array2 = new byte[10];
-				Array.Copy(str35H_1, 7, array2, 0, 10);
-				array[0] = ConvertBCD.ConvertTo(array2);
-				byte[] array3 = new byte[4];
-				Array.Copy(str35H_1, 17, array3, 0, 4);
-				string text = ConvertBCD.ConverHexByteToStr(array3);
+				byte[] ASN = new byte[10];
+				Array.Copy(str35H_1, 7, ASN, 0, 10);
+				array[0] = ConvertBCD.ConvertTo(ASN);
+				byte[] BAL = new byte[4];
+				Array.Copy(str35H_1, 17, BAL, 0, 4);
+				string text = ConvertBCD.ConverHexByteToStr(BAL);
                 array[1] = ConvertBCD._substr(text, 2);
-				byte[] array4 = new byte[2];
-				Array.Copy(str35H_1, 21, array4, 0, 2);
-				array[2] = ConvertBCD.ConverHexByteToStr(array4);
+				byte[] CTC = new byte[2];
+				Array.Copy(str35H_1, 21, CTC, 0, 2);
+				array[2] = ConvertBCD.ConverHexByteToStr(CTC);
 				array[3] = ConvertBCD.ConverHexToStr(str35H_1[23]);
-				byte[] array5 = new byte[7];
-				Array.Copy(str35H_1, 24, array5, 0, 7);
-				array[4] = ConvertBCD.ConvertTo(array5);
+				byte[] TIME = new byte[7];
+				Array.Copy(str35H_1, 24, TIME, 0, 7);
+				array[4] = ConvertBCD.ConvertTo(TIME);
 			}
 			catch (Exception ex)
 			{
@@ -554,31 +554,23 @@ namespace JallaVo
 					array = new byte[43];
 					array[0] = 53;
 					array[1] = 0;
-					byte[] array2 = new byte[10];
-					array2 = ConvertBCD.ConvertFrom(strCode[1], 10);
-					Array.Copy(array2, 0, array, 2, 10);
-					byte[] array3 = new byte[4];
-					array3 = ConvertBCD.StrToHex(strCode[2], 4);
-					Array.Copy(array3, 0, array, 12, 4);
-					byte[] array4 = new byte[3];
-					array4 = ConvertBCD.StrToHex(strCode[3], 3);
-					Array.Copy(array4, 0, array, 16, 3);
-					byte[] array5 = new byte[2];
-					array5 = ConvertBCD.StrToHex(strCode[4], 2);
-					Array.Copy(array5, 0, array, 19, 2);
+					byte[] ASN = ConvertBCD.ConvertFrom(strCode[1], 10);
+					Array.Copy(ASN, 0, array, 2, 10);
+					byte[] BAL = ConvertBCD.StrToHex(strCode[2], 4);
+					Array.Copy(BAL, 0, array, 12, 4);
+					byte[] AMN = ConvertBCD.StrToHex(strCode[3], 3);
+					Array.Copy(AMN, 0, array, 16, 3);
+					byte[] CTC = ConvertBCD.StrToHex(strCode[4], 2);
+					Array.Copy(CTC, 0, array, 19, 2);
 					array[21] = ConvertBCD.StrToHex(strCode[5], 1)[0];
-					byte[] array6 = new byte[7];
-					array6 = ConvertBCD.ConvertFrom(strCode[6], 7);
-					Array.Copy(array6, 0, array, 22, 7);
-					byte[] array7 = new byte[4];
-					array7 = ConvertBCD.ConvertFrom(strCode[7], 4);
-					Array.Copy(array7, 0, array, 29, 4);
-					byte[] array8 = new byte[6];
-					array8 = ConvertBCD.ConvertFrom(strCode[8], 6);
-					Array.Copy(array8, 0, array, 33, 6);
-					byte[] array9 = new byte[4];
-					array9 = ConvertBCD.ConvertFrom(strCode[9], 4);
-					Array.Copy(array9, 0, array, 39, 4);
+					byte[] TIME = ConvertBCD.ConvertFrom(strCode[6], 7);
+					Array.Copy(TIME, 0, array, 22, 7);
+					byte[] GMAC = ConvertBCD.ConvertFrom(strCode[7], 4);
+					Array.Copy(GMAC, 0, array, 29, 4);
+					byte[] PSAM_TID = ConvertBCD.ConvertFrom(strCode[8], 6);
+					Array.Copy(PSAM_TID, 0, array, 33, 6);
+					byte[] PSAM_TTC = ConvertBCD.ConvertFrom(strCode[9], 4);
+					Array.Copy(PSAM_TTC, 0, array, 39, 4);
 					result = Negotiate.WrapCmd(str35H_2[2], str35H_2[1], str35H_2[3], array);
 				}
 				Byte_Com = (byte)(str35H_2[2] - 224);
