@@ -42,32 +42,27 @@ namespace JallaVo
 				// Send builds the 0x30 version frame. Its 17-byte payload is the command byte, a
 				// 7-byte BCD timestamp, a 2-byte version, two zero bytes, four 1-byte versions and
 				// a trailing zero.
-				byte[] src = new byte[2];
-				src = ConvertBCD.StrToHex(B_VER, 2);
-				byte[] src2 = new byte[1];
-				src2 = ConvertBCD.StrToHex(W_VER, 1);
-				byte[] src3 = new byte[1];
-				src3 = ConvertBCD.StrToHex(P_VER, 1);
-				byte[] src4 = new byte[1];
-				src4 = ConvertBCD.StrToHex(PP_VER, 1);
-				byte[] src5 = new byte[1];
-				src5 = ConvertBCD.StrToHex(SELF_D_VER, 1);
+				byte[] BL_VER = ConvertBCD.StrToHex(B_VER, 2);
+				byte[] WH_VER = ConvertBCD.StrToHex(W_VER, 1);
+				byte[] PRC_VER = ConvertBCD.StrToHex(P_VER, 1);
+				byte[] Sta_VER = ConvertBCD.StrToHex(PP_VER, 1);
+				byte[] SELF_D_VER_byte = ConvertBCD.StrToHex(SELF_D_VER, 1);
 				// The current local time is encoded as 14 digits into 7 BCD bytes, two digits per
 				// byte.
-				byte[] src6 = ConvertBCD.ConvertFrom(string.Format("{0:yyyyMMddHHmmss}", DateTime.Now), 7);
+				byte[] PC_TIME = ConvertBCD.ConvertFrom(string.Format("{0:yyyyMMddHHmmss}", DateTime.Now), 7);
 
-                byte[] array6 = new byte[17];
-                array6[0] = 48;
-				Array.Copy(src6, 0, array6, 1, 7);
-				Array.Copy(src, 0, array6, 8, 2);
-				array6[10] = 0;
-				array6[11] = 0;
-				Array.Copy(src2, 0, array6, 12, 1);
-				Array.Copy(src3, 0, array6, 13, 1);
-				Array.Copy(src4, 0, array6, 14, 1);
-				Array.Copy(src5, 0, array6, 15, 1);
-				array6[16] = 0;
-				result = Negotiate.WrapCmd((byte)(Byte_Com + 224), Byte_Pos, Con, array6);
+                byte[] array = new byte[17];
+                array[0] = 48;
+				Array.Copy(PC_TIME, 0, array, 1, 7);
+				Array.Copy(BL_VER, 0, array, 8, 2);
+				array[10] = 0;
+				array[11] = 0;
+				Array.Copy(WH_VER, 0, array, 12, 1);
+				Array.Copy(PRC_VER, 0, array, 13, 1);
+				Array.Copy(Sta_VER, 0, array, 14, 1);
+				Array.Copy(SELF_D_VER_byte, 0, array, 15, 1);
+				array[16] = 0;
+				result = Negotiate.WrapCmd((byte)(Byte_Com + 224), Byte_Pos, Con, array);
 			}
 			catch (Exception ex)
 			{
@@ -596,9 +591,9 @@ namespace JallaVo
 					result = null;
 					return result;
 				}
-				byte[] array2 = new byte[10];
-				Array.Copy(str36H_1, 7, array2, 0, 10);
-				string text = ConvertBCD.ConvertTo(array2);
+				byte[] ASN = new byte[10];
+				Array.Copy(str36H_1, 7, ASN, 0, 10);
+				string text = ConvertBCD.ConvertTo(ASN);
 				// Digits 5 and 6 of the 20-digit BCD text go in their own entry. The full text is
 				// kept as well.
 				array[0] = text.Substring(4, 2);
@@ -617,21 +612,21 @@ namespace JallaVo
 			byte[] array = null;
 			try
 			{
-				byte[] array2 = new byte[12];
-				array2[0] = 54;
+				byte[] reply = new byte[12];
+				reply[0] = 54;
 				if (boolState)
 				{
-					array2[1] = 0;
+					reply[1] = 0;
 				}
 				else
 				{
-					array2[1] = 1;
+					reply[1] = 1;
 				}
 				// The 10 bytes at offset 7 of the request are echoed back after the status byte.
-				Array.Copy(str36H_2, 7, array2, 2, 10);
+				Array.Copy(str36H_2, 7, reply, 2, 10);
 				Byte_Com = (byte)(str36H_2[2] - 224);
 				Byte_Pos = str36H_2[1];
-				array = Negotiate.WrapCmd(str36H_2[2], str36H_2[1], str36H_2[3], array2);
+				array = Negotiate.WrapCmd(str36H_2[2], str36H_2[1], str36H_2[3], reply);
 			}
 			catch (Exception ex)
 			{
@@ -672,17 +667,17 @@ namespace JallaVo
 					// Byte 7 is the record count. Each record takes 5 bytes from offset 8: one
 					// nozzle byte and a 4-byte total. For example, 2 records occupy bytes 8-12 and
 					// 13-17.
-					int num = Convert.ToInt32(ConvertBCD.ConverHexToStr(_38H_2[7]));
-					string[] array = new string[2 * num];
-					for (int i = 0; i < num; i++)
+					int count = Convert.ToInt32(ConvertBCD.ConverHexToStr(_38H_2[7]));
+					string[] array = new string[2 * count];
+					for (int i = 0; i < count; i++)
 					{
 						array[2 * i] = ConvertBCD.ConverHexToStr(_38H_2[8 + 5 * i]);
-						byte[] array2 = new byte[4];
-						Array.Copy(_38H_2, 8 + 5 * i + 1, array2, 0, 4);
-						string text = ConvertBCD.ConverHexByteToStr(array2);
+						byte[] V_TOT = new byte[4];
+						Array.Copy(_38H_2, 8 + 5 * i + 1, V_TOT, 0, 4);
+						string text = ConvertBCD.ConverHexByteToStr(V_TOT);
                         array[2 * i + 1] = ConvertBCD._substr(text, 3);
 					}
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < count; i++)
 					{
 						// Nozzles are compared as text with intGun. If a nozzle number appears
 						// twice, the later record wins. If nothing matches, the result is "".
@@ -804,10 +799,9 @@ namespace JallaVo
 			try
 			{
 				byte[] array = new byte[2];
-				byte[] array2 = new byte[1];
-				array2 = ConvertBCD.StrToHex(intNO.ToString(), 1);
+				byte[] NZN = ConvertBCD.StrToHex(intNO.ToString(), 1);
 				array[0] = 81;
-				array[1] = array2[0];
+				array[1] = NZN[0];
 				result = Negotiate.WrapCmd((byte)(Byte_Com + 224), Byte_Pos, Con, array);
 			}
 			catch (Exception ex)
@@ -838,10 +832,9 @@ namespace JallaVo
 			try
 			{
 				byte[] array = new byte[2];
-				byte[] array2 = new byte[1];
-				array2 = ConvertBCD.StrToHex(intNO.ToString(), 1);
+				byte[] NZN = ConvertBCD.StrToHex(intNO.ToString(), 1);
 				array[0] = 82;
-				array[1] = array2[0];
+				array[1] = NZN[0];
 				result = Negotiate.WrapCmd((byte)(Byte_Com + 224), Byte_Pos, Con, array);
 			}
 			catch (Exception ex)
@@ -870,12 +863,10 @@ namespace JallaVo
 			try
 			{
 				byte[] array = new byte[6];
-				byte[] array2 = new byte[1];
-				array2 = ConvertBCD.StrToHex(intNO.ToString(), 1);
-				byte[] src = new byte[4];
-				src = ConvertBCD.ConvertFrom(strAmount, 4);
+				byte[] NZN = ConvertBCD.StrToHex(intNO.ToString(), 1);
+				byte[] src = ConvertBCD.ConvertFrom(strAmount, 4);
 				array[0] = 83;
-				array[1] = array2[0];
+				array[1] = NZN[0];
 				Array.Copy(src, 0, array, 2, 4);
 				result = Negotiate.WrapCmd((byte)(Byte_Com + 224), Byte_Pos, Con, array);
 			}
@@ -905,12 +896,10 @@ namespace JallaVo
 			try
 			{
 				byte[] array = new byte[6];
-				byte[] array2 = new byte[1];
-				array2 = ConvertBCD.StrToHex(intNO.ToString(), 1);
-				byte[] src = new byte[4];
-				src = ConvertBCD.ConvertFrom(strSum, 4);
+				byte[] NZN = ConvertBCD.StrToHex(intNO.ToString(), 1);
+				byte[] src = ConvertBCD.ConvertFrom(strSum, 4);
 				array[0] = 84;
-				array[1] = array2[0];
+				array[1] = NZN[0];
 				Array.Copy(src, 0, array, 2, 4);
 				result = Negotiate.WrapCmd((byte)(Byte_Com + 224), Byte_Pos, Con, array);
 			}
@@ -940,13 +929,11 @@ namespace JallaVo
 			try
 			{
 				byte[] array = new byte[3];
-				byte[] array2 = new byte[1];
-				array2 = ConvertBCD.StrToHex(intNO.ToString(), 1);
-				byte[] array3 = new byte[1];
-				array3 = ConvertBCD.ConvertFrom(Mode, 1);
+				byte[] NZN = ConvertBCD.StrToHex(intNO.ToString(), 1);
+				byte[] Mode_byte = ConvertBCD.ConvertFrom(Mode, 1);
 				array[0] = 80;
-				array[1] = array2[0];
-				array[2] = array3[0];
+				array[1] = NZN[0];
+				array[2] = Mode_byte[0];
 				result = Negotiate.WrapCmd((byte)(Byte_Com + 224), Byte_Pos, Con, array);
 			}
 			catch (Exception ex)
