@@ -9,7 +9,7 @@ using Xunit;
 namespace JallaVo.Tests
 {
     /// <summary>
-    /// One test group a job of ../shared/JOBS.md, through the public calls as a caller joins them.
+    /// One test group a job of the README's table, through the public calls as a caller joins them.
     /// </summary>
     public class JobTests
     {
